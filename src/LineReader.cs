@@ -237,7 +237,7 @@ public class LineReader
 
 	public enum EFileProcessorErrorCode
 	{
-		Success,
+		Okay,
 		FileNotReady,
 		ReadOrDecompress,
 		Processing,
@@ -434,7 +434,7 @@ public class LineReader
 				return fprPocessorResult;
 			}
 
-			fprPocessorResult.ErrorCode = EFileProcessorErrorCode.Success;
+			fprPocessorResult.ErrorCode = EFileProcessorErrorCode.Okay;
 			return fprPocessorResult;
 		}
 		catch

@@ -521,7 +521,7 @@ namespace ReportStyler
                 }
             }
 
-            if (result && Settings.General.AutoClose && Settings.General.ReplaceOriginal && Settings.General.PostProcessingAction != Settings.EPostProcessingAction.None)
+            if (result && Settings.General.AutoClose && Settings.General.ReplaceOriginal && Settings.General.PostProcessingAction != Settings.EPostProcessingAction.Noting)
             {
                 this.Close();
             }
@@ -941,10 +941,10 @@ namespace ReportStyler
                             case Settings.EPostProcessingAction.Print:
                                 bResult = ExecutePrint();
                                 break;
-                            case Settings.EPostProcessingAction.Open:
+                            case Settings.EPostProcessingAction.OpenDefault:
                                 bResult = ExecuteOpen();
                                 break;
-                            case Settings.EPostProcessingAction.View:
+                            case Settings.EPostProcessingAction.StartViewer:
                                 bResult = ExecuteView();
                                 break;
                         }
