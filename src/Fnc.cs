@@ -400,7 +400,7 @@ namespace ReportStyler
                 return "";
             }
 
-            int iLoc = sFileName.LastIndexOf('\\');
+            int iLoc = sFileName.LastIndexOfAny(new char[] { '\\', '/' });
             if (iLoc < 0)
             {
                 return "";
@@ -414,7 +414,7 @@ namespace ReportStyler
                 return "";
             }
 
-            int iLoc = sFileName.LastIndexOf('\\');
+            int iLoc = sFileName.LastIndexOfAny(new char[] { '\\', '/' });
             if (iLoc < 0)
             {
                 return sFileName;
