@@ -405,7 +405,7 @@ namespace ReportStyler
             {
                 return "";
             }
-            return AddPathSlash(StrLeft(sFileName, iLoc));
+            return StrLeft(sFileName, iLoc + 1);
         }
         public static string GetFileName(string sFileName)
         {
