@@ -1776,9 +1776,8 @@ namespace ReportStyler
 
             _ParsePosition = EReportPosition.InHeader;
 
-            LineReader LR;
-            LR = new LineReader(sFileName, Encoding.Default, true);
-            LineReader.FileProcessorResult fpr = LR.FileProcessor(Parse_ExportXML_LineProcessor);
+            _LR.OpenFile(sFileName, Encoding.Default, true);
+            LineReader.FileProcessorResult fpr = _LR.FileProcessor(Parse_ExportXML_LineProcessor);
 
             _TW_Output.Flush();
             _TW_Output.Close();

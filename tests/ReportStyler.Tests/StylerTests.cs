@@ -125,6 +125,19 @@ namespace ReportStyler.Tests
         }
 
         [Fact]
+        public void ExportXmlReportsRisingProgress()
+        {
+            string sItems = string.Concat(System.Linq.Enumerable.Repeat("<item>\n<Name>a.txt</Name>\n</item>\n", 6000));
+            string sFile = Write("input.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<xwfexport>\n" + sItems + "</xwfexport>\n");
+            Recognize(sFile);
+            double dblMaxPercent = 0;
+            Styler.ParseFileProgress = (iLineNumber, dblPercent) => dblMaxPercent = Math.Max(dblMaxPercent, dblPercent);
+
+            Assert.Equal(Styler.EParseResult.Success, Styler.Parse_ExportXML(sFile, _Dir + "output.xml", Css));
+            Assert.True(dblMaxPercent > 0);
+        }
+
+        [Fact]
         public void ExportTsvBecomesEscapedTable()
         {
             string sOut = Style(Samples.ExportTsv, Styler.Parse_ExportTSV);
