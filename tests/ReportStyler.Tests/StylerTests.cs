@@ -128,12 +128,10 @@ namespace ReportStyler.Tests
         public void ExportXmlReportsRisingProgress()
         {
             string sItems = string.Concat(System.Linq.Enumerable.Repeat("<item>\n<Name>a.txt</Name>\n</item>\n", 6000));
-            string sFile = Write("input.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<xwfexport>\n" + sItems + "</xwfexport>\n");
-            Recognize(sFile);
             double dblMaxPercent = 0;
             Styler.ParseFileProgress = (iLineNumber, dblPercent) => dblMaxPercent = Math.Max(dblMaxPercent, dblPercent);
 
-            Assert.Equal(Styler.EParseResult.Success, Styler.Parse_ExportXML(sFile, _Dir + "output.xml", Css));
+            Style("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<xwfexport>\n" + sItems + "</xwfexport>\n", Styler.Parse_ExportXML);
             Assert.True(dblMaxPercent > 0);
         }
 
