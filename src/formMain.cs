@@ -896,7 +896,7 @@ namespace ReportStyler
                 }
                 picProgressIcon.Tag = null;
 
-                if (Settings.General.ReplaceOriginal)
+                if (Settings.General.ReplaceOriginal && parseResult == Styler.EParseResult.Success)
                 {
                     try
                     {

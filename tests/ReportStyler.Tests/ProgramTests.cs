@@ -1,12 +1,14 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 namespace ReportStyler.Tests
 {
     /// <summary>
-    /// Starts the built program under Mono as a user does, on a copy of the build output.
+    /// Starts the built program under Mono as a user does, on a copy of the build output;
+    /// the main window's failure paths, where the program stays open, run in this process.
     /// </summary>
     public class ProgramTests : IDisposable
     {
@@ -65,6 +67,25 @@ namespace ReportStyler.Tests
             // Style already applied: the file stays as it is.
             Run("in/" + sName);
             Assert.Equal(sStyled, File.ReadAllText(_Dir + "in/" + sName));
+        }
+
+        [Fact]
+        public void FailedParseLeavesTheOriginalInPlace()
+        {
+            Settings.Config.AppPath = _Dir;
+            Settings.General.StylesheetSet = "Default";
+            Settings.General.ReplaceOriginal = true;
+            Settings.General.PostProcessingAction = Settings.EPostProcessingAction.Noting;
+            File.WriteAllText(_Dir + "in/export.xml", Samples.ExportXmlFileList);
+            Directory.CreateDirectory(_Dir + "in/export.xsl");
+
+            object[] oArgs = new object[] { _Dir + "in/export.xml", null, true };
+            using (formMain frmMain = new formMain())
+            {
+                typeof(formMain).GetMethod("ProcessFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frmMain, oArgs);
+            }
+            Assert.False((bool)oArgs[1]);
+            Assert.Equal(Samples.ExportXmlFileList, File.ReadAllText(_Dir + "in/export.xml"));
         }
     }
 }
