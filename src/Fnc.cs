@@ -428,6 +428,7 @@ namespace ReportStyler
                 return "";
             }
 
+            sFileName = GetFileName(sFileName);
             int iLoc = sFileName.LastIndexOf('.');
             if (iLoc < 0)
             {
@@ -454,6 +455,10 @@ namespace ReportStyler
             }
 
             string sExt = GetFileExt(sFileName);
+            if (GetFileName(sFileName).IndexOf('.') < 0)
+            {
+                return sFileName + "." + sNewExt;
+            }
             int iLength = sFileName.Length - sExt.Length;
             if (iLength < 0)
             {

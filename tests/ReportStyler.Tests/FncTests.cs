@@ -40,6 +40,12 @@ namespace ReportStyler.Tests
         }
 
         [Fact]
+        public void ReplaceFileExtChangesTheFileNamesOwnExtension()
+        {
+            Assert.Equal("in.v2/case.xsl", Fnc.ReplaceFileExt("in.v2/case", ".xsl"));
+        }
+
+        [Fact]
         public void StylesheetFoldersGiveBareSetNames()
         {
             string sDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
