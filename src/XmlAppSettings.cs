@@ -22,8 +22,7 @@ namespace ReportStyler
         /// </summary>
         private XmlNode privRootNode;
         /// <summary>
-        /// Used by GetChildNodeByName and GetAttribValueByName; CreateChildNodeByName always
-        /// ignores case.
+        /// Used by GetChildNodeByName, GetAttribValueByName and CreateChildNodeByName.
         /// </summary>
         private bool privCaseSensitiveTags = false;
         /// <summary>
@@ -188,10 +187,10 @@ namespace ReportStyler
         #region Privat u. Interne Methoden
 
         /// <summary>
-        /// Returns the first child whose name matches without regard to case; otherwise it appends
-        /// a new element at the end. For example, under &lt;Window&gt; the name "top" returns an
-        /// existing &lt;Top&gt;, while an absent "Width" adds &lt;Width&gt;. Returns null for a
-        /// null parent or an empty name.
+        /// Returns the first child whose name matches, using the case rule set by
+        /// CaseSesitiveTags; otherwise it appends a new element at the end. For example, under
+        /// &lt;Window&gt; the name "top" returns an existing &lt;Top&gt; unless case counts, while
+        /// an absent "Width" adds &lt;Width&gt;. Returns null for a null parent or an empty name.
         /// </summary>
         private XmlNode CreateChildNodeByName(XmlNode Node, string sNodeName)
         {
@@ -211,7 +210,7 @@ namespace ReportStyler
             {
                 for (i = 0; i < Node.ChildNodes.Count; i++)
                 {
-                    if (Node.ChildNodes[i].Name.Equals(sNodeName, System.StringComparison.OrdinalIgnoreCase))
+                    if (Node.ChildNodes[i].Name.Equals(sNodeName, privCaseSensitiveTags ? System.StringComparison.Ordinal : System.StringComparison.OrdinalIgnoreCase))
                     {
                         return Node.ChildNodes[i];
                     }
