@@ -863,8 +863,11 @@ namespace ReportStyler
             if (Node != null)
             {
 
-                // Appends one <Item> element per string; children already there are kept, so a
-                // second call on the same path adds the entries again.
+                // Replaces the children already there with one <Item> element per string.
+                while (Node.HasChildNodes)
+                {
+                    Node.RemoveChild(Node.FirstChild);
+                }
                 foreach (string item in lsValue)
                 {
                     XmlElement element = privXML.CreateElement("Item");
