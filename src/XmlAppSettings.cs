@@ -87,10 +87,11 @@ namespace ReportStyler
                 privXML.Load(sFileName);
                 // The first child is often the XML declaration, which has no children, so the next
                 // sibling is used. For example, with <?xml ...?><Settings>...</Settings> the root
-                // becomes <Settings>. If that sibling is missing, the root is null.
+                // becomes <Settings>, while an element that comes first stays the root even when it
+                // is empty, as in <Settings/>.
                 privRootNode = privXML.FirstChild;
 
-                if (!privRootNode.HasChildNodes)
+                if (!privRootNode.HasChildNodes && privRootNode.NodeType != XmlNodeType.Element)
                 {
                     privRootNode = privRootNode.NextSibling;
                 }
@@ -178,8 +179,10 @@ namespace ReportStyler
         /// </summary>
         public void Clear()
         {
-            // Removes every node, the declaration included; the root pointer is not reset here.
+            // Removes every node, the declaration included, so setters return false until
+            // CreateRootNode or LoadFromFile sets a new root.
             privXML.RemoveAll();
+            privRootNode = null;
         }
 
         #endregion
