@@ -128,6 +128,7 @@ public class LineReader
 		try
 		{
 			//Detect Gzip-Format
+			_FileFormat = EFileFormat.Text;
 			aBytesBOM = new byte[2];
 			if (_FS.Read(aBytesBOM, 0, 2) == 2) 
 			{
