@@ -233,7 +233,7 @@ public class LineReader
 			_OpenSuccess = true;
 			return true;
 		}
-		catch { return false; }
+		catch { CloseFile(); return false; }
 	}
 
 	public enum EFileProcessorErrorCode
