@@ -422,7 +422,6 @@ public class LineReader
 			LineBuilder.Length = 0;
 
 			fprPocessorResult.LinesProcessed++;
-			LastLBT = ELineBreakType.None;
 
 			if (_ReadEncoding != _FileEncoding)
 			{
@@ -434,6 +433,7 @@ public class LineReader
 				fprPocessorResult.ErrorCode = EFileProcessorErrorCode.LineProcessorBreak;
 				return fprPocessorResult;
 			}
+			LastLBT = ELineBreakType.None;
 
 			fprPocessorResult.ErrorCode = EFileProcessorErrorCode.Okay;
 			return fprPocessorResult;
