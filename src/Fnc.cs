@@ -365,6 +365,10 @@ namespace ReportStyler
             {
                 sText = sText.Remove(iStart, sSearch.Length);
                 sText = sText.Insert(iStart, sReplace);
+                if (!bReplaceAll)
+                {
+                    break;
+                }
                 
                 iStart = IndexOfString(sText, sSearch, iStart + sReplace.Length, CultureInfo.CurrentCulture);
             }

@@ -22,10 +22,11 @@ namespace ReportStyler.Tests
         }
 
         [Fact]
-        public void StrReplaceNoCaseReplacesEveryMatchIgnoringCase()
+        public void StrReplaceNoCaseReplacesEveryOrTheFirstMatchIgnoringCase()
         {
             Assert.Equal("Link</b> link</b>", Fnc.StrReplaceNoCase("Link</A> link</a>", "</a>", "</b>"));
             Assert.Equal("\"[%1]\" [%1]", Fnc.StrReplaceNoCase("\"%1\" %1", "%1", "[%1]", true));
+            Assert.Equal("Link</b> link</a>", Fnc.StrReplaceNoCase("Link</A> link</a>", "</a>", "</b>", false));
         }
 
         [Theory]
