@@ -612,7 +612,13 @@ namespace ReportStyler
 
             if (_TemporaryReportFilename != "")
             {
-                File.Delete(_TemporaryReportFilename);
+                try
+                {
+                    File.Delete(_TemporaryReportFilename);
+                }
+                catch
+                {
+                }
             }
         }
 
