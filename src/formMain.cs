@@ -1017,6 +1017,7 @@ namespace ReportStyler
                 process.StartInfo.Arguments = arguments;
                 process.StartInfo.UseShellExecute = true;
                 process.Start();
+                process.Dispose();
                 return true;
             }
             catch
@@ -1045,6 +1046,7 @@ namespace ReportStyler
                 process.StartInfo.FileName = fileName;
                 process.StartInfo.UseShellExecute = true;
                 process.Start();
+                process.Dispose();
                 return true;
             }
             catch
@@ -1073,6 +1075,7 @@ namespace ReportStyler
                 process.StartInfo.FileName = fileName;
                 process.StartInfo.UseShellExecute = true;
                 process.Start();
+                process.Dispose();
                 return true;
             }
             catch
