@@ -351,6 +351,11 @@ namespace ReportStyler
         /// <param name="dictSearchReplace">Multiple search and replace pairs of strings. Example: string searched, string replace</param>
         public static string MultiReplace(string sTarget, Dictionary<string, string> dictSearchReplace)
         {
+            if (dictSearchReplace.Count == 0)
+            {
+                return sTarget;
+            }
+
             string[] sPatterns = new string[0];
             Array.Resize(ref sPatterns, dictSearchReplace.Keys.Count);
             dictSearchReplace.Keys.CopyTo(sPatterns, 0);
