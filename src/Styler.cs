@@ -1882,7 +1882,7 @@ namespace ReportStyler
             LineReader.FileProcessorResult fpr = _LR.FileProcessor(Parse_ExportTSV_LineProcessor);
 
             _TW_Output.WriteLine("</table>");
-            _TW_Output.WriteLine("<div class=\"xwfrsinfo\">Report äöüÄÖÜß formatted by " + Application.ProductName + " " + Application.ProductVersion + " (<a href=\"http://www.author.example/\" target=\"_blank\">www.author.example</a>)</div>");
+            _TW_Output.WriteLine("<div class=\"xwfrsinfo\">Report formatted by " + Application.ProductName + " " + Application.ProductVersion + " (<a href=\"http://www.author.example/\" target=\"_blank\">www.author.example</a>)</div>");
             _TW_Output.WriteLine("</body>\r\n</html>");
 
             _TW_Output.Flush();
