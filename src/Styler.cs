@@ -1925,6 +1925,11 @@ namespace ReportStyler
 
             // Let's go ...
 
+            if (sLine == "")
+            {
+                return true;
+            }
+
             sLine = Fnc.StrReplaceNoCase(sLine, "&", "&amp;");
             sLine = Fnc.StrReplaceNoCase(sLine, "<", "&lt;");
             sLine = Fnc.StrReplaceNoCase(sLine, ">", "&gt;");
@@ -1944,11 +1949,6 @@ namespace ReportStyler
                 {
                     sLine = "<tr><td>" + sLine + "</td></tr>";
                 }
-            }
-
-            if (sLine == "")
-            {
-                return true;
             }
 
             _TW_Output.Write(sLine + "\r\n");
