@@ -1753,7 +1753,7 @@ namespace ReportStyler
             _Stylesheet_FileName = "";
             if (sStylesheetCode != "")
             {
-                _Stylesheet_FileName = Fnc.ReplaceFileExt(sFileName, "xsl");
+                _Stylesheet_FileName = Fnc.GetFilePath(sOutputFileName) + Fnc.GetFileName(Fnc.ReplaceFileExt(sFileName, "xsl"));
                 if (!(Fnc.SaveTextFile(_Stylesheet_FileName, sStylesheetCode)))
                 {
                     return EParseResult.Error;
