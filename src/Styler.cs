@@ -429,7 +429,7 @@ namespace ReportStyler
 
             // Parse Report tables:
 
-            if ((int)(_ParsePosition) <= (int)(EReportPosition.AfterContentLinks) && Regex.IsMatch(sLine, "^(report tables|evidence objects|berichtstabellen|asservate):<br>$", _RegExOptions))
+            if (_ParsePosition <= EReportPosition.AfterContentLinks && Regex.IsMatch(sLine, "^(report tables|evidence objects|berichtstabellen|asservate):<br>$", _RegExOptions))
             {
                 _ParsePosition = EReportPosition.InContentLinks;
 
@@ -1066,7 +1066,7 @@ namespace ReportStyler
 
             // Parse Report tables:
 
-            if ((int)(_ParsePosition) <= (int)(EReportPosition.AfterContentLinks) && Regex.IsMatch(sLine, "^(report tables|evidence objects|berichtstabellen|asservate):<br>$", _RegExOptions))
+            if (_ParsePosition <= EReportPosition.AfterContentLinks && Regex.IsMatch(sLine, "^(report tables|evidence objects|berichtstabellen|asservate):<br>$", _RegExOptions))
             {
                 _ParsePosition = EReportPosition.InContentLinks;
 
