@@ -18,8 +18,6 @@ namespace ReportStyler
 
         public static bool Initialize()
         {
-            XmlAppSettings xmlConfig = new XmlAppSettings();
-
             try
             {
                 Config.AppExeFile = Assembly.GetExecutingAssembly().Location;
