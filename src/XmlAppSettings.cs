@@ -208,17 +208,10 @@ namespace ReportStyler
                 return null;
             }
 
-            int i;
-            if (Node.HasChildNodes)
+            XmlNode existingNode = GetChildNodeByName(Node, sNodeName);
+            if (existingNode != null)
             {
-                for (i = 0; i < Node.ChildNodes.Count; i++)
-                {
-                    if (Node.ChildNodes[i].Name.Equals(sNodeName, privCaseSensitiveTags ? System.StringComparison.Ordinal : System.StringComparison.OrdinalIgnoreCase))
-                    {
-                        return Node.ChildNodes[i];
-                    }
-
-                }
+                return existingNode;
             }
 
             // CreateElement throws for names that are not valid XML names, such as names with
